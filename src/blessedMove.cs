@@ -1,8 +1,5 @@
 using UnityEngine;
 
-/// <summary>
-/// Only caches its sprite renderer and rigidbody; FixedUpdate is empty, so it moves nothing yet.
-/// </summary>
 public class blessedMove : MonoBehaviour
 {
     [SerializeField]
@@ -24,9 +21,27 @@ public class blessedMove : MonoBehaviour
 
     }
 
+    /// <summary>
+    /// Walks its platform and turns round where GroundDetect finds no ground below it.
+    /// </summary>
     void FixedUpdate()
     {
-        
+        if (moveRigth)
+        {
+            myRb.velocity = new Vector2(speed * Time.deltaTime, myRb.velocity.y);
+        }
+        else
+        {
+            myRb.velocity = new Vector2((speed * -1) * Time.deltaTime, myRb.velocity.y);
+        }
+
+        if (!Physics2D.Raycast(GroundDetect.position, Vector2.down, distance))
+        {
+            moveRigth = !moveRigth;
+            spriterender.flipX = !spriterender.flipX;
+            GroundDetect.localPosition = new Vector3(GroundDetect.localPosition.x * -1,
+                GroundDetect.localPosition.y, 0);
+        }
     }
 
 }

@@ -107,6 +107,7 @@ public class JobTests
             .GetValue(enemy.GetComponent<healthEnemy>()), 2, 4);
         Assert.Equal(0, Bullets);
         RunUntil(() => !enemy, 60, Mouse0);
+        Assert.Equal(6, Engine.objects.Count(g => g.name == "AttkLeft"));
         Run(101);
         Assert.Null(Find("Explosion(Clone)"));
     }

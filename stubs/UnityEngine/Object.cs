@@ -53,9 +53,9 @@ namespace UnityEngine
             Engine.objects.Add(this);
         }
 
-        internal override bool Dead => dead || transform.parent != null && transform.parent.gameObject.Dead;
+        internal override bool Dead => dead || transform.parent is object && transform.parent.gameObject.Dead;
 
-        public bool activeInHierarchy => activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
+        public bool activeInHierarchy => activeSelf && (transform.parent is null || transform.parent.gameObject.activeInHierarchy);
 
         public void SetActive(bool value) => activeSelf = value;
 
@@ -81,7 +81,7 @@ namespace UnityEngine
         public T GetComponentInParent<T>()
         {
             T found = GetComponent<T>();
-            return found != null || transform.parent == null ? found : transform.parent.gameObject.GetComponentInParent<T>();
+            return found != null || transform.parent is null ? found : transform.parent.gameObject.GetComponentInParent<T>();
         }
 
         public static GameObject FindGameObjectWithTag(string tag) => Engine.objects.FirstOrDefault(g => g.tag == tag && g.activeInHierarchy);
@@ -168,8 +168,8 @@ namespace UnityEngine
 
         public Vector3 position
         {
-            get => parent == null ? localPosition : parent.position + localPosition;
-            set => localPosition = parent == null ? value : value - parent.position;
+            get => parent is null ? localPosition : parent.position + localPosition;
+            set => localPosition = parent is null ? value : value - parent.position;
         }
     }
 

@@ -95,7 +95,7 @@ namespace UnityEngine
 
         internal GameObject Clone(Transform parent)
         {
-            GameObject copy = new GameObject(name + "(Clone)") { tag = tag, layer = layer, activeSelf = activeSelf };
+            GameObject copy = new GameObject(parent is null ? name + "(Clone)" : name) { tag = tag, layer = layer, activeSelf = activeSelf };
             copy.transform.parent = parent;
             copy.transform.localPosition = transform.localPosition;
             foreach (Component c in components.Where(c => !(c is Transform)))

@@ -78,8 +78,8 @@ namespace UnityEngine
 
         public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance) => new RaycastHit2D
         {
-            collider = Engine.Live<Collider2D>().Where(c => !float.IsNaN(c.Cast(origin, direction, distance)))
-                .OrderBy(c => c.Cast(origin, direction, distance)).FirstOrDefault()
+            collider = Engine.Live<Collider2D>().Select(c => (c, at: c.Cast(origin, direction, distance)))
+                .Where(hit => !float.IsNaN(hit.at)).OrderBy(hit => hit.at).FirstOrDefault().c
         };
 
         /// <summary>Gravity, motion and landing on bodiless colliders, then the trigger messages.</summary>

@@ -38,6 +38,7 @@ namespace UnityEngine
 
         public void SetTrigger(string name)
         {
+            // No clips play here, so a trigger starts none.
         }
 
         /// <summary>Stand-in only: a clip event that calls method on this object every interval while the bool is set.</summary>

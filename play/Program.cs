@@ -24,25 +24,16 @@ public static class Program
         {
             Input.held.Clear();
             int frames = 1;
-            string unknown = null;
+            string unknown = null, button = null;
             foreach (string word in line.Split(' ', StringSplitOptions.RemoveEmptyEntries))
             {
-                ButtonManager buttons = UnityEngine.Object.FindObjectOfType<ButtonManager>();
                 if (Keys.TryGetValue(word, out KeyCode key))
                 {
                     Input.held.Add(key);
                 }
-                else if ((word == "restart" || word == "exit") && buttons == null)
+                else if (word == "restart" || word == "exit")
                 {
-                    Console.WriteLine("no screen with buttons shows");
-                }
-                else if (word == "restart")
-                {
-                    buttons.RestartGame();
-                }
-                else if (word == "exit")
-                {
-                    buttons.Exit();
+                    button = word;
                 }
                 else if (word != "wait" && !int.TryParse(word, out frames))
                 {
@@ -54,11 +45,24 @@ public static class Program
                 Console.WriteLine($"unknown word '{unknown}': line skipped");
                 continue;
             }
+            ButtonManager buttons = button == null ? null : UnityEngine.Object.FindObjectOfType<ButtonManager>();
+            if (button != null && buttons == null)
+            {
+                Console.WriteLine("no screen with buttons shows");
+            }
+            else if (button == "restart")
+            {
+                buttons.RestartGame();
+            }
+            else if (button == "exit")
+            {
+                buttons.Exit();
+            }
             for (int i = 0; i < frames && !quit; i++)
             {
                 Engine.RunFrame();
             }
-            foreach (GameObject shown in Engine.objects.Where(g => g.activeInHierarchy && g.transform.parent == null && !quit))
+            foreach (GameObject shown in Engine.objects.Where(g => !quit && g.activeInHierarchy && g.transform.parent == null))
             {
                 SpriteRenderer sprite = shown.GetComponentInChildren<SpriteRenderer>();
                 string colour = sprite == null || sprite.color.Equals(Color.white) ? "" : " " + sprite.color;

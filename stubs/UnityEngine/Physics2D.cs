@@ -87,13 +87,14 @@ namespace UnityEngine
         {
             float dt = Time.deltaTime;
             List<Collider2D> colliders = Engine.Live<Collider2D>();
+            Dictionary<Collider2D, Rigidbody2D> bodyOf = colliders.ToDictionary(c => c, c => c.attachedRigidbody);
             foreach (Rigidbody2D body in Engine.Live<Rigidbody2D>())
             {
                 body.velocity += gravity * (body.gravityScale * dt);
                 body.transform.position += (Vector3)(body.velocity * dt);
-                foreach (Collider2D c in colliders.Where(c => !c.isTrigger && c.attachedRigidbody == body))
+                foreach (Collider2D c in colliders.Where(c => !c.isTrigger && bodyOf[c] == body))
                 {
-                    foreach (Collider2D ground in colliders.Where(g => !g.isTrigger && g.attachedRigidbody == null && c.Overlaps(g)))
+                    foreach (Collider2D ground in colliders.Where(g => !g.isTrigger && bodyOf[g] == null && c.Overlaps(g)))
                     {
                         if (body.velocity.y <= 0 && c.Min.y - body.velocity.y * dt >= ground.Max.y - 0.001f)
                         {
@@ -110,7 +111,7 @@ namespace UnityEngine
                 for (int j = i + 1; j < colliders.Count; j++)
                 {
                     Collider2D a = colliders[i], b = colliders[j];
-                    if ((a.isTrigger || b.isTrigger) && a.attachedRigidbody != b.attachedRigidbody && a.Overlaps(b))
+                    if ((a.isTrigger || b.isTrigger) && bodyOf[a] != bodyOf[b] && a.Overlaps(b))
                     {
                         string message = touching.Contains((a, b)) ? "OnTriggerStay2D" : "OnTriggerEnter2D";
                         now.Add((a, b));

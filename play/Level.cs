@@ -3,8 +3,7 @@ using UnityEngine;
 
 /// <summary>
 /// Builds the scene that Unity would load as build index 0: the first level from x -80 to 30,
-/// the second from 60 to 160, and the creature's platform apart from both. The grounds are long,
-/// as the knockback of the last strike leaves the dead player sliding for about 50 units.
+/// the second from 60 to 160, and the creature's platform apart from both.
 /// </summary>
 public static class Level
 {

@@ -105,9 +105,8 @@ public class PlayerMove : MonoBehaviour
             else if (x == 0f)
             { 
                 myAnim.SetBool("Run",false);
-                // Keeps vertical motion while airborne so releasing the stick mid-jump does not
-                // freeze the player in the air.
-                if(!isJumping) {myRb.velocity = Vector2.zero; }
+                // Keeps vertical motion so releasing the stick in the air does not freeze the player.
+                if(!isJumping) {myRb.velocity = new Vector2(0, myRb.velocity.y); }
                 isStanding = true;
             }
         }
@@ -208,8 +207,7 @@ public class PlayerMove : MonoBehaviour
         }
         else if(stunned)
         {
-            // Knockback impulse is applied every frame while stunned, not once, over the whole
-            // stun time.
+            // Sound, knockback and red are applied once; stunDist 0 marks the push as done.
             if (stunDist == -1)
             {
                 audioSource.clip = damageSound;
@@ -224,6 +222,7 @@ public class PlayerMove : MonoBehaviour
                 myRb.AddForce(new Vector2(100, 0), ForceMode2D.Impulse);
                 spriteRender.color = Color.red;
             }
+            stunDist = 0;
             // With stunedTime 0.1 set by GotHited, the stun lasts about 0.1 seconds plus one
             // frame.
             if (stunedTime <= 0f)

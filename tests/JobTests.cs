@@ -65,6 +65,10 @@ public class JobTests
         Assert.True(Look(Player).flipX);
         Run(1);
         Assert.False(animator.GetBool("Run"));
+        Place(Player, -80);
+        Run(5, LeftArrow);
+        Run(50);
+        Assert.True(Player.transform.position.y < -5);
     }
 
     [Fact]
@@ -139,7 +143,8 @@ public class JobTests
         Assert.Equal(1, Sounds("damage"));
         Run(10);
         Assert.Equal(Color.white, Look(Player).color);
-        Assert.InRange(X(Player), 4.5f, 5.5f);
+        Assert.Equal(1, Sounds("damage"));
+        Assert.InRange(X(Player), 5.5f, 5.9f);
         float waiting = X(enemy);
         Run(130);
         Assert.Equal(waiting, X(enemy));

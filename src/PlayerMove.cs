@@ -160,7 +160,7 @@ public class PlayerMove : MonoBehaviour
                         myAnim.SetTrigger("ShootStanding");
                     }
 
-                    GameObject bulletClone = (GameObject)Instantiate(bullet, SpawnBullet[0].transform.position, Quaternion.identity);
+                    GameObject bulletClone = Instantiate(bullet, SpawnBullet[0].transform.position, Quaternion.identity);
                     ShootSound();
                     // Hue is drawn from 0.1 to 1; right shots use full brightness, left shots 0.6.
                     h = Random.Range(0.1f, 1f);
@@ -178,7 +178,7 @@ public class PlayerMove : MonoBehaviour
                         myAnim.SetTrigger("ShootStanding");
                     }
 
-                    GameObject bulletClone = (GameObject)Instantiate(bullet, SpawnBullet[1].transform.position, Quaternion.identity);
+                    GameObject bulletClone = Instantiate(bullet, SpawnBullet[1].transform.position, Quaternion.identity);
                     ShootSound();
                     h = Random.Range(0.1f, 1f);
                     color = Color.HSVToRGB(h, 1f, 0.6f);

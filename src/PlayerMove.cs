@@ -25,7 +25,7 @@ public class PlayerMove : MonoBehaviour
     [SerializeField]
     AudioClip damageSound;
 
-    float stunDist;
+    float stunDirection;
     Color color;
     float h;
 
@@ -207,22 +207,22 @@ public class PlayerMove : MonoBehaviour
         }
         else if(stunned)
         {
-            // Sound, knockback and red are applied once; stunDist 0 marks the push as done.
-            if (stunDist == -1)
+            // Sound, knockback and red are applied once; stunDirection 0 marks the push as done.
+            if (stunDirection == -1)
             {
                 audioSource.clip = damageSound;
                 audioSource.Play();
                 myRb.AddForce(new Vector2(-100, 0), ForceMode2D.Impulse);
                 spriteRender.color = Color.red;
             }
-            else if(stunDist == 1)
+            else if(stunDirection == 1)
             {
                 audioSource.clip = damageSound;
                 audioSource.Play();
                 myRb.AddForce(new Vector2(100, 0), ForceMode2D.Impulse);
                 spriteRender.color = Color.red;
             }
-            stunDist = 0;
+            stunDirection = 0;
             // With stunedTime 0.1 set by GotHited, the stun lasts about 0.1 seconds plus one
             // frame.
             if (stunedTime <= 0f)
@@ -236,15 +236,15 @@ public class PlayerMove : MonoBehaviour
     }
 
     /// <summary>
-    /// a is -1 or 1 from enemyAttk and picks the knockback direction; other values stun without a
+    /// direction, -1 or 1 from enemyAttk, is the way the knockback goes; other values stun without a
     /// push.
     /// </summary>
-    public void GotHited(int a)
+    public void GotHited(int direction)
     {
         stunedTime = 0.1f;
 
         stunned = true;
-        stunDist = a;
+        stunDirection = direction;
         // Clears current motion so the knockback impulse alone sets the push.
         myRb.velocity = Vector2.zero;
         
